@@ -1,0 +1,512 @@
+using NordaVex.Models;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using System.Data.SqlClient;
+
+namespace NordaVex.Controllers
+{
+    public class CompanyClientController : Controller
+    {
+        Database1Entities db = new Database1Entities();
+        // GET: CompanyClient
+        public ActionResult NewOrdercmpy()
+        {
+            return View();
+        }
+
+        public ActionResult Invoice_company(int Id)
+        {
+            var pro = db.NewOrderCmpies.First(x => x.Id == Id);
+
+            return View(pro);
+        }
+
+
+
+        public ActionResult SaveInovicecmpy(InvoiceCmpy oo)
+        {
+
+            var st = "finish";
+            oo.Status = st;
+            db.InvoiceCmpies.Add(oo);
+            db.SaveChanges();
+
+            return RedirectToAction("MyInvoiceCmpy");
+        }
+
+        public ActionResult SaveInvoiceCmpy1(InvoiceCmpy Ic)
+        {
+
+            var st = "finish";
+            Ic.Status = st;
+            db.InvoiceCmpies.Add(Ic);
+            db.SaveChanges();
+
+            return RedirectToAction("FinishOrderCmpy");
+        }
+
+        public ActionResult CompanyService()
+        {
+            return View();
+        }
+
+        public ActionResult ServiceListCmpy()
+        {
+            var companyservices = db.companyServices.ToList();
+            return View(companyservices);
+        }
+
+        public ActionResult OpenOrderCmpy()
+        {
+            var comporder = db.NewOrderCmpies.Where(x => x.status == "open").ToList();
+            return View(comporder);
+        }
+
+        public ActionResult PendingOrderCmpy()
+        {
+            var comporder1 = db.NewOrderCmpies.Where(x => x.status =="pending").ToList();
+            return View(comporder1);
+        }
+
+        public ActionResult FinishOrderCmpy()
+        {
+            var comporder2 = db.NewOrderCmpies.Where(x => x.status == "finish").ToList();
+            return View(comporder2);
+        }
+
+        public ActionResult MyInvoiceCmpy()
+        {
+            var comporder3 = db.InvoiceCmpies.ToList();
+            return View(comporder3);
+        }
+
+        public ActionResult OrderReport()
+        {
+            return View();
+        }
+
+        public ActionResult Profile()
+        {
+            return View();
+        }
+
+        public ActionResult SellPurchase()
+        {
+            return View();
+        }
+
+
+        public ActionResult SellPurchaseOld()
+        {
+            return View();
+        }
+
+
+        public ActionResult Audi()
+        {
+            return View();
+        }
+
+        public ActionResult Bmw()
+        {
+            return View();
+        }
+
+        public ActionResult Corolla()
+        {
+            return View();
+        }
+
+        public ActionResult Cultus()
+        {
+            return View();
+        }
+        public ActionResult HondaCivic()
+        {
+            return View();
+        }
+
+        public ActionResult Mehran()
+        {
+            return View();
+        }
+
+        public ActionResult Sport()
+        {
+            return View();
+        }
+
+        public ActionResult Suzuki()
+        {
+            return View();
+        }
+
+        public ActionResult Swift()
+        {
+            return View();
+        }
+
+        public ActionResult Toyota()
+        {
+            return View();
+        }
+
+        public ActionResult HondaCity()
+        {
+            return View();
+        }
+
+        public ActionResult Yamaha()
+        {
+            return View();
+        }
+
+        public ActionResult Bmw1()
+        {
+            return View();
+        }
+
+        public ActionResult HondaCivic1()
+        {
+            return View();
+        }
+
+        public ActionResult Mehran1()
+        {
+            return View();
+        }
+
+        public ActionResult Suzuki1()
+        {
+            return View();
+        }
+
+        public ActionResult Swift1()
+        {
+            return View();
+        }
+
+        public ActionResult Toyota1()
+        {
+            return View();
+        }
+
+        public ActionResult HondaCity1()
+        {
+            return View();
+        }
+
+        public ActionResult Audi1()
+        {
+            return View();
+        }
+
+        public ActionResult Cultus1()
+        {
+            return View();
+        }
+        public ActionResult Sport1()
+        {
+            return View();
+        }
+
+        public ActionResult Yamaha1()
+        {
+            return View();
+        }
+
+        public ActionResult Corolla1()
+        {
+            return View();
+        }
+
+        public ActionResult Buy()
+        {
+            return View();
+        }
+        public ActionResult Buy1()
+        {
+            return View();
+        }
+
+        public ActionResult Ad()
+        {
+            return View();
+        }
+      
+        public ActionResult AddCmpy(NewOrderCmpy tt)
+        {
+            var pp = "open";
+            tt.dateTime = DateTime.Now;
+            tt.status = pp;
+            db.NewOrderCmpies.Add(tt);
+            db.SaveChanges();
+            return RedirectToAction("NewOrdercmpy");
+        }
+
+        public ActionResult AddserviceCmpy(companyService cs)
+        {
+            db.companyServices.Add(cs);
+            db.SaveChanges();
+            return RedirectToAction("CompanyService");
+        }
+        
+        public ActionResult DeleteCmpy(int id)
+        {
+            NewOrderCmpy ee = db.NewOrderCmpies.Find(id);
+            db.NewOrderCmpies.Remove(ee);
+            db.SaveChanges();
+            return RedirectToAction("OpenOrderCmpy");
+        }
+
+        public ActionResult DeleteCmpyPending(int id)
+        {
+            NewOrderCmpy ee = db.NewOrderCmpies.Find(id);
+            db.NewOrderCmpies.Remove(ee);
+            db.SaveChanges();
+            return RedirectToAction("PendingOrderCmpy");
+        }
+
+        public ActionResult DeleteCmpyFinish(int id)
+        {
+            NewOrderCmpy ee = db.NewOrderCmpies.Find(id);
+            db.NewOrderCmpies.Remove(ee);
+            db.SaveChanges();
+            return RedirectToAction("FinishOrderCmpy");
+        }
+
+        public ActionResult DeleteServiceCmpy(int id)
+        {
+            companyService ee = db.companyServices.Find(id);
+            db.companyServices.Remove(ee);
+            db.SaveChanges();
+            return RedirectToAction("ServiceListCmpy");
+        }
+
+        public ActionResult DeleteInvoiceCmpy(int id)
+        {
+            InvoiceCmpy ee = db.InvoiceCmpies.Find(id);
+            db.InvoiceCmpies.Remove(ee);
+            db.SaveChanges();
+            return RedirectToAction("MyInvoiceCmpy");
+        }
+
+
+        public ActionResult updateInvoiceCmpy(int id)
+        {
+            var pro = db.InvoiceCmpies.Find(id);
+            return View(pro);
+        }
+
+        public ActionResult upDate_InvoiceCompy(InvoiceCmpy tb)
+        {
+            var person = db.InvoiceCmpies.Find(tb.Id);
+            person.InvoiceNo = tb.InvoiceNo;
+            person.CmpyNo = tb.CmpyNo;
+            person.OrdersFrom = tb.OrdersFrom;
+            person.OrderTo = tb.OrderTo;
+
+            person.InvoiceDate = tb.InvoiceDate;
+            person.OCR = tb.OCR;
+            person.ExpDate = tb.ExpDate;
+            person.OurReference = tb.OurReference;
+            person.ContactPerson = tb.ContactPerson;
+
+            person.Interest = tb.Interest;
+            person.ReminderFee = tb.ReminderFee;
+            person.UserName = tb.UserName;
+            person.OrderNo = tb.OrderNo;
+            person.Status = tb.Status;
+
+            db.SaveChanges();
+            return RedirectToAction("MyInvoiceCmpy");
+        }
+
+
+        public ActionResult updateSerCmpy(int id)
+        {
+            var pro = db.companyServices.Find(id);
+            return View(pro);
+        }
+
+
+        public ActionResult upDateCompy(companyService tb)
+        {
+            var person = db.companyServices.Find(tb.Id);
+            person.chooseCategory = tb.chooseCategory;
+            person.chooseService = tb.chooseService;
+            person.serviceName = tb.serviceName;
+            person.priceVAT = tb.priceVAT;
+            person.priceInc = tb.priceInc;
+            person.companyName = tb.companyName;
+            db.SaveChanges();
+            return RedirectToAction("ServiceListCmpy");
+        }
+
+
+
+        public ActionResult updateOC(int id)
+        {
+            var pro = db.NewOrderCmpies.Find(id);
+            return View(pro);
+        }
+
+
+        public ActionResult upDateOCompy(NewOrderCmpy tb)
+        {
+            var person = db.NewOrderCmpies.Find(tb.Id);
+            person.licensePlate = tb.licensePlate;
+            person.chassiNo = tb.chassiNo;
+            person.companyList = tb.companyList;
+            person.contactPerson = tb.contactPerson;
+            person.serviceCategory = tb.serviceCategory;
+
+            person.service = tb.service;
+            person.choosenService = tb.choosenService;
+            person.orderDescription= tb.orderDescription;
+            person.status = tb.status;
+            person.dateTime = tb.dateTime;
+            person.User = tb.User;
+            db.SaveChanges();
+            return RedirectToAction("OpenOrderCmpy");
+        }
+
+        public ActionResult updatePC(int id)
+        {
+            var pro = db.NewOrderCmpies.Find(id);
+            return View(pro);
+        }
+
+
+        public ActionResult upDatePCompy(NewOrderCmpy tb)
+        {
+            var person = db.NewOrderCmpies.Find(tb.Id);
+            person.licensePlate = tb.licensePlate;
+            person.chassiNo = tb.chassiNo;
+            person.companyList = tb.companyList;
+            person.contactPerson = tb.contactPerson;
+            person.serviceCategory = tb.serviceCategory;
+
+            person.service = tb.service;
+            person.choosenService = tb.choosenService;
+            person.orderDescription = tb.orderDescription;
+            person.status = tb.status;
+            person.dateTime = tb.dateTime;
+            person.User = tb.User;
+            db.SaveChanges();
+            return RedirectToAction("PendingOrderCmpy");
+        }
+
+        public ActionResult updateFC(int id)
+        {
+            var pro = db.NewOrderCmpies.Find(id);
+            return View(pro);
+        }
+
+
+        public ActionResult upDateFCompy(NewOrderCmpy tb)
+        {
+            var person = db.NewOrderCmpies.Find(tb.Id);
+            person.licensePlate = tb.licensePlate;
+            person.chassiNo = tb.chassiNo;
+            person.companyList = tb.companyList;
+            person.contactPerson = tb.contactPerson;
+            person.serviceCategory = tb.serviceCategory;
+
+            person.service = tb.service;
+            person.choosenService = tb.choosenService;
+            person.orderDescription = tb.orderDescription;
+            person.status = tb.status;
+            person.dateTime = tb.dateTime;
+            person.User = tb.User;
+            db.SaveChanges();
+            return RedirectToAction("FinishOrderCmpy");
+        }
+
+
+
+        public JsonResult Searchd(string a, string b, string c, string d)
+        {
+            var s = db.companyServices.Where(x =>
+            x.chooseCategory.Contains(a) && x.chooseService.Contains(b) && x.companyName.Contains(c) && x.serviceName.Contains(d));
+            return Json(s, JsonRequestBehavior.AllowGet);
+        }
+
+
+
+        public JsonResult SearchInvoiceCmpy(string a, string b)
+        {
+            var s = db.InvoiceCmpies.Where(x =>
+       x.InvoiceDate.Contains(a)   &&  x.ExpDate.Contains(b));
+            return Json(s, JsonRequestBehavior.AllowGet);
+        }
+
+
+
+        public JsonResult SearchResult(string a, string clitype, string b, string c)
+        {
+
+
+            if (clitype == "Company")
+            {
+                var records = from order in db.NewOrderCmpies
+                              where order.licensePlate.Contains(b) && order.chassiNo.Contains(c) && order.serviceCategory.Contains(a)
+                              select new
+                              {
+                                  order.Id,
+                                  order.dateTime,
+                                  order.licensePlate,
+                                  order.chassiNo,
+                                  z = from wserice in db.companyServices
+                                      where wserice.chooseCategory.Contains(a)
+                                      select new
+                                      {
+                                          wserice.priceVAT,
+                                      },
+                              };
+
+                if (records != null)
+                {
+                    return Json(records, JsonRequestBehavior.AllowGet);
+                }
+                else
+                {
+                    return Json(false, JsonRequestBehavior.AllowGet);
+                }
+            }
+            else
+            {
+                return Json(false, JsonRequestBehavior.AllowGet);
+            }
+        }
+
+
+
+        public ActionResult Addad(Add ad)
+        {
+            db.Adds.Add(ad);
+            db.SaveChanges();
+            return RedirectToAction("Ad");
+        }
+
+        public ActionResult AddNC(BuyNewCar nc)
+        {
+            db.BuyNewCars.Add(nc);
+            db.SaveChanges();
+            return RedirectToAction("Buy1");
+        }
+
+        public ActionResult AddOC(BuyOldCar oc)
+        {
+            db.BuyOldCars.Add(oc);
+            db.SaveChanges();
+            return RedirectToAction("Buy");
+        }
+
+
+    }
+}
