@@ -1,0 +1,1 @@
+<%@ Application Inherits="NordaVex.MvcApplication" Language="C#" %>

@@ -1,0 +1,27 @@
+using System;
+
+namespace NordaVex.Models
+{
+    public partial class NewOrderPvt
+    {
+        public int Id { get; set; }
+        public string licensePlate { get; set; }
+        public string chassiNo { get; set; }
+        public string firstName { get; set; }
+        public string lastName { get; set; }
+        public string phoneNo { get; set; }
+        public string mobile { get; set; }
+        public string email { get; set; }
+        public string streetAddress { get; set; }
+        public string postcode { get; set; }
+        public string city { get; set; }
+        public string country { get; set; }
+        public string serviceCategory { get; set; }
+        public string service { get; set; }
+        public string choosenService { get; set; }
+        public string orderDescription { get; set; }
+        public string status { get; set; }
+        public Nullable<System.DateTime> dateTime { get; set; }
+        public string User { get; set; }
+    }
+}
