@@ -705,7 +705,7 @@ namespace NordaVex.Controllers
             try
             {
                 MailMessage mail = new MailMessage();
-                SmtpClient stmp = new SmtpClient("smtp.gmail.com");
+                SmtpClient stmp = new SmtpClient();
                 mail.From = new MailAddress("orders@carworkshop.example");
                 mail.To.Add(rec.email);
                 mail.Body = " Dear  " + rec.userName + Environment.NewLine
@@ -716,9 +716,6 @@ namespace NordaVex.Controllers
                 + "Thank you "
                 ;
                 mail.Subject = "Order update";
-                stmp.Port = 587;
-                stmp.Credentials = new NetworkCredential("orders@carworkshop.example", "<SMTP_PASSWORD>");
-                stmp.EnableSsl = true;
                 stmp.Send(mail);
 
 
