@@ -54,7 +54,7 @@ namespace NordaVex.Controllers
                     {
                         Session["username"] = usr.userName;
                         Session["span"] = "";
-                        return RedirectToAction("NewOrderCmpy", "CompanyClient");
+                        return RedirectToAction("NewOrdercmpy", "CompanyClient");
                     }
                 }
             }
