@@ -6,7 +6,8 @@ cd "$(dirname "$0")"
 ROOT=$PWD; WEB=$ROOT/src/NordaVex.MvcWeb; RUN=$ROOT/.run; PORT=${PORT:-8080}; FCGI=${FCGI:-9000}
 dotnet build -nologo -v q "$WEB" >"$ROOT/build.log" 2>&1 || { tail -20 "$ROOT/build.log"; exit 1; }
 mkdir -p "$RUN"
-for p in "$RUN"/*.pid; do [ -f "$p" ] && kill "$(cat "$p")" 2>/dev/null; rm -f "$p"; done
+kill $(cat "$RUN"/*.pid 2>/dev/null) 2>/dev/null || true
+rm -f "$RUN"/*.pid
 sleep 1
 [ -f "$WEB/App_Data/AutoCare.db" ] || sqlite3 "$WEB/App_Data/AutoCare.db" < "$WEB/App_Data/schema.sql"
 /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:2525 -c aiosmtpd.handlers.Mailbox "$RUN/mail" >"$RUN/smtp.log" 2>&1 &
