@@ -22,6 +22,8 @@ namespace NordaVex.Tests
 
         static string FindRoot(string dir) => File.Exists(Path.Combine(dir, "start.sh")) ? dir : FindRoot(Path.GetDirectoryName(dir.TrimEnd('/')));
 
+        public static string[] Mails() => Directory.GetFiles(Path.Combine(Root, ".run/mail/new")).Select(File.ReadAllText).ToArray();
+
         public static string NewName() => "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
 
         public string Get(string path) => Read(http.GetAsync(path).Result);

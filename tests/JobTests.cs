@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Xunit;
 using static NordaVex.Tests.Browser;
@@ -77,6 +76,7 @@ namespace NordaVex.Tests
             var finished = browser.Get($"/{area}/{n[8]}");
             finished = browser.Submit(browser.Click(finished, plate, n[9]), n[10], "licensePlate", plate + "x");
             Assert.Contains(plate + "x", finished);
+            Assert.DoesNotContain(Mails(), m => m.Contains(user)); // only the status "Finish" mails
             Assert.DoesNotContain(plate, browser.Click(finished, plate, n[11]));
         }
 
@@ -94,7 +94,7 @@ namespace NordaVex.Tests
                 admin.Submit(admin.Click(admin.Get($"/Admin/{n[2]}"), plate, n[3]), n[4], "status", "finish");
                 var finished = admin.Submit(admin.Click(admin.Get($"/Admin/{n[5]}"), plate, n[6]), n[7], "status", "Finish", "User", user);
                 Assert.Contains(plate, finished);
-                var mail = Directory.GetFiles(Path.Combine(Root, ".run/mail/new")).Select(File.ReadAllText).Single(m => m.Contains("X-RcptTo: " + user + "@mail.test"));
+                var mail = Mails().Single(m => m.Contains("X-RcptTo: " + user + "@mail.test"));
                 Assert.Contains("Dear  " + user, mail);
             }
         }
