@@ -16,6 +16,9 @@ fastcgi-mono-server4 /applications=/:"$WEB" /socket=tcp:127.0.0.1:$FCGI </dev/nu
 echo $! > "$RUN/fastcgi.pid"
 sed -e "s#@RUN@#$RUN#g; s#@WEB@#$WEB#g; s#@PORT@#$PORT#g; s#@FCGI@#$FCGI#g" nginx.conf > "$RUN/nginx.conf"
 nginx -c "$RUN/nginx.conf"
-for i in $(seq 60); do curl -sf -o /dev/null "http://127.0.0.1:$PORT/" && break; sleep 2; done
-curl -sf -o /dev/null "http://127.0.0.1:$PORT/" || { tail -30 "$RUN/fastcgi.log"; exit 1; }
-echo "AutoCare: http://127.0.0.1:$PORT/"
+for i in $(seq 60); do
+    curl -sf -o /dev/null "http://127.0.0.1:$PORT/" && { echo "AutoCare: http://127.0.0.1:$PORT/"; exit 0; }
+    sleep 2
+done
+tail -30 "$RUN/fastcgi.log"
+exit 1
