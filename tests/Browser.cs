@@ -50,9 +50,14 @@ namespace NordaVex.Tests
         public static string Row(string page, string text) =>
             Regex.Matches(page, "<tr>.*?</tr>", RegexOptions.Singleline).Select(m => m.Value).FirstOrDefault(r => r.Contains(text));
 
-        // follows the link to the action in the table row that shows the text
-        public string Click(string page, string text, string action) =>
-            Get(Regex.Match(Row(page, text), "href=\"([^\"]*/" + action + "/\\d+)\"").Groups[1].Value);
+        // follows the link to the action in the table row that shows the text, or sends the row's form to it
+        public string Click(string page, string text, string action)
+        {
+            var link = Regex.Match(Row(page, text), "(href|action)=\"([^\"]*/(" + action + "/\\d+))\"");
+            return link.Groups[1].Value == "action" ? Submit(Row(page, text), link.Groups[3].Value) : Get(link.Groups[2].Value);
+        }
+
+        public HttpStatusCode Status(string path) => http.GetAsync(path).Result.StatusCode;
 
         public string SignUp(string name, string type) =>
             Submit(Get("/"), "SignUp", "userName", name, "PIN", "1234", "re_enter", "1234", "email", name + "@mail.test", "type", type);

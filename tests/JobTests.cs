@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 using static NordaVex.Tests.Browser;
 
@@ -51,6 +53,7 @@ namespace NordaVex.Tests
             var admin = As("Admin");
             var list = admin.Get("/Admin/User");
             Assert.Contains(name, list);
+            Assert.DoesNotContain("<td>1234</td>", Row(list, name)); // the PIN is kept hashed
             Assert.DoesNotContain(name, admin.Click(list, name, "DeleteLogin"));
             Assert.Contains("Wrong!", new Browser().LogIn(name));
         }
@@ -77,6 +80,12 @@ namespace NordaVex.Tests
             finished = browser.Submit(browser.Click(finished, plate, n[9]), n[10], "licensePlate", plate + "x");
             Assert.Contains(plate + "x", finished);
             Assert.DoesNotContain(Mails(), m => m.Contains(user)); // only the status "Finish" mails
+            foreach (var other in new[] { new Browser(), As(area == "Admin" ? "PrivateClient" : "Admin") })
+            {
+                other.Get($"/{area}/{n[8]}");
+                Assert.Equal("/", other.Url); // a visitor or another area's user is sent to the log-in page
+            }
+            Assert.Equal(HttpStatusCode.NotFound, browser.Status(Regex.Match(Row(finished, plate), $"/{area}/{n[11]}/\\d+").Value)); // a link deletes nothing
             Assert.DoesNotContain(plate, browser.Click(finished, plate, n[11]));
         }
 

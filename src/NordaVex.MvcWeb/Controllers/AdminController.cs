@@ -11,6 +11,16 @@ namespace NordaVex.Controllers
     public class AdminController : Controller
     {
         Database1Entities db = new Database1Entities();
+        // only the logged-in user of this area reaches its actions
+        protected override void OnAuthorization(AuthorizationContext filterContext)
+        {
+            string name = Convert.ToString(Session["username"]);
+            if (db.Users.Where(x => x.userName.Equals(name) && x.role.Equals("Admin")).FirstOrDefault() == null)
+            {
+                filterContext.Result = RedirectToAction("AutoCare", "Home");
+            }
+        }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult NewOrderPvt_save(NewOrderPvt nw)
         {
             string com="open";
@@ -30,6 +40,7 @@ namespace NordaVex.Controllers
             var record=db.NewOrderPvts.First(x=>x.Id==Id);
             return View(record);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult SaveInovicepvt(InovicePvt oo)
         {
             string com = "finish";
@@ -39,6 +50,7 @@ namespace NordaVex.Controllers
             db.SaveChanges();
             return RedirectToAction("MyInvoice");
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult SaveInovicepvt1(InovicePvt Ip)
         {
             string com = "finish";
@@ -52,6 +64,7 @@ namespace NordaVex.Controllers
             var record = db.NewOrderCmpies.First(x => x.Id == Id);
             return View(record);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult SaveInovicecmpy(InvoiceCmpy oo)
         {
             string com = "finish";
@@ -61,6 +74,7 @@ namespace NordaVex.Controllers
             db.SaveChanges();
             return RedirectToAction("MyInvoiceCmpy");
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult SaveInvoiceCmpy1(InvoiceCmpy Ic)
         {
             string com = "finish";
@@ -74,6 +88,7 @@ namespace NordaVex.Controllers
         {
             return View(db.NewOrderCmpies.ToList());
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult NewOrderCmpy_save(NewOrderCmpy nw)
         {
             string com = "open";
@@ -299,6 +314,7 @@ namespace NordaVex.Controllers
         {
             return View(db.feebdbacks.ToList());
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult AddclientCmpy(clientCompany cc)
         {
             db.clientCompanies.Add(cc);
@@ -307,6 +323,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("CompanyClient");
 
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult AddclientPvt(clientPrivate cp)
         {
             db.clientPrivates.Add(cp);
@@ -316,6 +333,7 @@ namespace NordaVex.Controllers
 
         }
         
+       [HttpPost, ValidateAntiForgeryToken]
        public ActionResult AddserviceCmpy(companyService cs)
         {
             db.companyServices.Add(cs);
@@ -324,6 +342,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("CompanyService");
 
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult AddservicePvt(privateService ps)
         {
             db.privateServices.Add(ps);
@@ -333,6 +352,7 @@ namespace NordaVex.Controllers
 
         }
     
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Addad(Add ad)
         {
             db.Adds.Add(ad);
@@ -341,6 +361,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("Ad");
 
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult AddNC(BuyNewCar nc)
         {
             db.BuyNewCars.Add(nc);
@@ -349,6 +370,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("Buy1");
 
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult AddOC(BuyOldCar oc)
         {
             db.BuyOldCars.Add(oc);
@@ -357,6 +379,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("Buy");
 
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
             var del = db.NewOrderPvts.Find(id);
@@ -365,6 +388,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("OpenOrderPvt");
         }
       
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteLogin(int id)
         {
             var del = db.Users.Find(id);
@@ -372,6 +396,7 @@ namespace NordaVex.Controllers
             db.SaveChanges();
             return RedirectToAction("User");
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeletePP(int id)
         {
             var del = db.NewOrderPvts.Find(id);
@@ -379,6 +404,7 @@ namespace NordaVex.Controllers
             db.SaveChanges();
             return RedirectToAction("PendingOrderPvt");
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteFP(int id)
         {
             var del = db.NewOrderPvts.Find(id);
@@ -386,6 +412,7 @@ namespace NordaVex.Controllers
             db.SaveChanges();
             return RedirectToAction("FinishOrderPvt");
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteCmpy(int id)
         {
             var del = db.NewOrderCmpies.Find(id);
@@ -393,6 +420,7 @@ namespace NordaVex.Controllers
             db.SaveChanges();
             return RedirectToAction("OpenOrderCmpy");
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteCmpyPending(int id)
         {
             var del = db.NewOrderCmpies.Find(id);
@@ -400,6 +428,7 @@ namespace NordaVex.Controllers
             db.SaveChanges();
             return RedirectToAction("PendingOrderCmpy");
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteCmpyFinish(int id)
         {
             var del = db.NewOrderCmpies.Find(id);
@@ -407,6 +436,7 @@ namespace NordaVex.Controllers
             db.SaveChanges();
             return RedirectToAction("FinishOrderCmpy");
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteServicePvt(int id)
         {
             var del = db.privateServices.Find(id);
@@ -415,6 +445,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("ServiceListPvt");
 
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteServiceCmpy(int id)
         {
             var del = db.companyServices.Find(id);
@@ -423,6 +454,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("ServiceListCmpy");
 
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteClientPvt(int id)
         {
             var del = db.clientPrivates.Find(id);
@@ -430,6 +462,7 @@ namespace NordaVex.Controllers
             db.SaveChanges();
             return RedirectToAction("ClientListPvt");
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteInvoicePvt(int id)
         {
             var del = db.InovicePvts.Find(id);
@@ -437,6 +470,7 @@ namespace NordaVex.Controllers
             db.SaveChanges();
             return RedirectToAction("MyInvoice");
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteInvoiceCmpy(int id)
         {
             var del = db.InvoiceCmpies.Find(id);
@@ -444,6 +478,7 @@ namespace NordaVex.Controllers
             db.SaveChanges();
             return RedirectToAction("MyInvoiceCmpy");
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteClientCmpy(int id)
         {
             var del = db.clientCompanies.Find(id);
@@ -451,6 +486,7 @@ namespace NordaVex.Controllers
             db.SaveChanges();
             return RedirectToAction("ClientListCmpy");
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Deletefeedback(int id)
         {
             var del = db.feebdbacks.Find(id);
@@ -463,6 +499,7 @@ namespace NordaVex.Controllers
             var record = db.clientPrivates.Find(id);
             return View(record);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDate1(clientPrivate tb)
         {
             var record = db.clientPrivates.Find(tb.Id);
@@ -485,6 +522,7 @@ namespace NordaVex.Controllers
             var record = db.clientCompanies.Find(id);
             return View(record);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDateClient(clientCompany tb)
         {
             var record = db.clientCompanies.Find(tb.Id);
@@ -509,6 +547,7 @@ namespace NordaVex.Controllers
             var record = db.privateServices.Find(id);
             return View(record);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDatePvt(privateService tb)
         {
             var record = db.privateServices.Find(tb.Id);
@@ -525,6 +564,7 @@ namespace NordaVex.Controllers
             var record = db.companyServices.Find(id);
             return View(record);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDateCompy(companyService tb)
         {
             var record = db.companyServices.Find(tb.Id);
@@ -542,6 +582,7 @@ namespace NordaVex.Controllers
             var record = db.NewOrderPvts.Find(id);
             return View(record);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDateOpen(NewOrderPvt tb)
         {
             var record = db.NewOrderPvts.Find(tb.Id);
@@ -572,6 +613,7 @@ namespace NordaVex.Controllers
             var record = db.NewOrderPvts.Find(id);
             return View(record);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDatePending(NewOrderPvt tb)
         {
             var record = db.NewOrderPvts.Find(tb.Id);
@@ -601,6 +643,7 @@ namespace NordaVex.Controllers
             var record = db.NewOrderPvts.Find(id);
             return View(record);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDateFinish(NewOrderPvt tb)
         {
             var record = db.NewOrderPvts.Find(tb.Id);
@@ -634,6 +677,7 @@ namespace NordaVex.Controllers
             var record = db.NewOrderCmpies.Find(id);
             return View(record);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDateOCompy(NewOrderCmpy tb)
         {
             var record = db.NewOrderCmpies.Find(tb.Id);
@@ -656,6 +700,7 @@ namespace NordaVex.Controllers
             var record = db.NewOrderCmpies.Find(id);
             return View(record);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDatePCompy(NewOrderCmpy tb)
         {
             var record = db.NewOrderCmpies.Find(tb.Id);
@@ -678,6 +723,7 @@ namespace NordaVex.Controllers
             var record = db.NewOrderCmpies.Find(id);
             return View(record);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDateFCompy(NewOrderCmpy tb)
         {
             var record = db.NewOrderCmpies.Find(tb.Id);
@@ -732,6 +778,7 @@ namespace NordaVex.Controllers
             var record = db.InvoiceCmpies.Find(id);
             return View(record);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDate_InvoiceCompy(InvoiceCmpy tb)
         {
             var record = db.InvoiceCmpies.Find(tb.Id);
@@ -757,6 +804,7 @@ namespace NordaVex.Controllers
             var record = db.InovicePvts.Find(id);
             return View(record);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDate_InvoicePvt(InovicePvt tb)
         {
             var record = db.InovicePvts.Find(tb.Id);

@@ -12,6 +12,15 @@ namespace NordaVex.Controllers
     public class CompanyClientController : Controller
     {
         Database1Entities db = new Database1Entities();
+        // only the logged-in user of this area reaches its actions
+        protected override void OnAuthorization(AuthorizationContext filterContext)
+        {
+            string name = Convert.ToString(Session["username"]);
+            if (db.Users.Where(x => x.userName.Equals(name) && x.role.Equals("PrivateClient") && x.type.Equals("Company")).FirstOrDefault() == null)
+            {
+                filterContext.Result = RedirectToAction("AutoCare", "Home");
+            }
+        }
         // GET: CompanyClient
         public ActionResult NewOrdercmpy()
         {
@@ -27,6 +36,7 @@ namespace NordaVex.Controllers
 
 
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult SaveInovicecmpy(InvoiceCmpy oo)
         {
 
@@ -38,6 +48,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("MyInvoiceCmpy");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult SaveInvoiceCmpy1(InvoiceCmpy Ic)
         {
 
@@ -238,6 +249,7 @@ namespace NordaVex.Controllers
             return View();
         }
       
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult AddCmpy(NewOrderCmpy tt)
         {
             var pp = "open";
@@ -248,6 +260,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("NewOrdercmpy");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult AddserviceCmpy(companyService cs)
         {
             db.companyServices.Add(cs);
@@ -255,6 +268,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("CompanyService");
         }
         
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteCmpy(int id)
         {
             NewOrderCmpy ee = db.NewOrderCmpies.Find(id);
@@ -263,6 +277,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("OpenOrderCmpy");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteCmpyPending(int id)
         {
             NewOrderCmpy ee = db.NewOrderCmpies.Find(id);
@@ -271,6 +286,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("PendingOrderCmpy");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteCmpyFinish(int id)
         {
             NewOrderCmpy ee = db.NewOrderCmpies.Find(id);
@@ -279,6 +295,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("FinishOrderCmpy");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteServiceCmpy(int id)
         {
             companyService ee = db.companyServices.Find(id);
@@ -287,6 +304,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("ServiceListCmpy");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteInvoiceCmpy(int id)
         {
             InvoiceCmpy ee = db.InvoiceCmpies.Find(id);
@@ -302,6 +320,7 @@ namespace NordaVex.Controllers
             return View(pro);
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDate_InvoiceCompy(InvoiceCmpy tb)
         {
             var person = db.InvoiceCmpies.Find(tb.Id);
@@ -334,6 +353,7 @@ namespace NordaVex.Controllers
         }
 
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDateCompy(companyService tb)
         {
             var person = db.companyServices.Find(tb.Id);
@@ -356,6 +376,7 @@ namespace NordaVex.Controllers
         }
 
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDateOCompy(NewOrderCmpy tb)
         {
             var person = db.NewOrderCmpies.Find(tb.Id);
@@ -382,6 +403,7 @@ namespace NordaVex.Controllers
         }
 
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDatePCompy(NewOrderCmpy tb)
         {
             var person = db.NewOrderCmpies.Find(tb.Id);
@@ -408,6 +430,7 @@ namespace NordaVex.Controllers
         }
 
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDateFCompy(NewOrderCmpy tb)
         {
             var person = db.NewOrderCmpies.Find(tb.Id);
@@ -486,6 +509,7 @@ namespace NordaVex.Controllers
 
 
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Addad(Add ad)
         {
             db.Adds.Add(ad);
@@ -493,6 +517,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("Ad");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult AddNC(BuyNewCar nc)
         {
             db.BuyNewCars.Add(nc);
@@ -500,6 +525,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("Buy1");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult AddOC(BuyOldCar oc)
         {
             db.BuyOldCars.Add(oc);

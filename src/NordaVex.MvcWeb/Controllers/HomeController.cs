@@ -2,6 +2,7 @@ using NordaVex.Models;
 using System;
 using System.Linq;
 using System.Web;
+using System.Web.Helpers;
 using System.Web.Mvc;
 
 namespace NordaVex.Controllers
@@ -18,6 +19,8 @@ namespace NordaVex.Controllers
         public ActionResult SignUp(User us)
         {
             us.role = "PrivateClient";
+            us.PIN = Crypto.HashPassword(us.PIN ?? "");
+            us.re_enter = Crypto.HashPassword(us.re_enter ?? "");
             db.Users.Add(us);
             db.SaveChanges();
             Session["span"] = "Signing up! Try to log in";
@@ -28,7 +31,7 @@ namespace NordaVex.Controllers
 
         public ActionResult Login(User usr)
         {
-           var singleuser= db.Users.Where(x => x.userName.Equals(usr.userName) && x.PIN.Equals(usr.PIN)).FirstOrDefault();
+           var singleuser= db.Users.Where(x => x.userName.Equals(usr.userName)).ToList().FirstOrDefault(x => Crypto.VerifyHashedPassword(x.PIN, usr.PIN ?? ""));
 
             if (singleuser != null)
             {

@@ -14,6 +14,16 @@ namespace NordaVex.Controllers
 
 
         Database1Entities db = new Database1Entities();
+        // only the logged-in user of this area reaches its actions
+        protected override void OnAuthorization(AuthorizationContext filterContext)
+        {
+            string name = Convert.ToString(Session["username"]);
+            if (db.Users.Where(x => x.userName.Equals(name) && x.role.Equals("PrivateClient") && x.type.Equals("Client")).FirstOrDefault() == null)
+            {
+                filterContext.Result = RedirectToAction("AutoCare", "Home");
+            }
+        }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult NewOrderPvt_save(NewOrderPvt nw)
         {
        
@@ -38,6 +48,7 @@ namespace NordaVex.Controllers
             NewOrderPvt op = db.NewOrderPvts.First(x => x.Id == Id);
             return View(op);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult SaveInovicepvt(InovicePvt oo)
         {
             string a = "finish";
@@ -48,6 +59,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("MyInvoice");
         }
 
+         [HttpPost, ValidateAntiForgeryToken]
          public ActionResult SaveInovicepvt1(InovicePvt Ip)
         {
             string a = "finish";
@@ -255,6 +267,7 @@ namespace NordaVex.Controllers
 
    
      
+         [HttpPost, ValidateAntiForgeryToken]
          public ActionResult AddPvt(NewOrderPvt tb)
         {
            string a="open";
@@ -265,12 +278,14 @@ namespace NordaVex.Controllers
             return RedirectToAction("NewOrderPvt");
 
         }
+         [HttpPost, ValidateAntiForgeryToken]
          public ActionResult AddservicePvt(privateService ps)
         {
             db.privateServices.Add(ps);
             db.SaveChanges();
             return RedirectToAction("PrivateService");
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
             var op = db.NewOrderPvts.Find(id);
@@ -278,6 +293,7 @@ namespace NordaVex.Controllers
             db.SaveChanges();
             return RedirectToAction("OpenOrderPvt");
         }
+         [HttpPost, ValidateAntiForgeryToken]
          public ActionResult DeletePP(int id)
         {
             var op = db.NewOrderPvts.Find(id);
@@ -286,6 +302,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("PendingOrderPvt");
         }
 
+         [HttpPost, ValidateAntiForgeryToken]
          public ActionResult DeleteFP(int id)
          {
              var op = db.NewOrderPvts.Find(id);
@@ -295,6 +312,7 @@ namespace NordaVex.Controllers
          }
 
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteServicePvt(int id)
         {
             var ps = db.privateServices.Find(id);
@@ -302,6 +320,7 @@ namespace NordaVex.Controllers
             db.SaveChanges();
             return RedirectToAction("ServiceListPvt");
         }
+         [HttpPost, ValidateAntiForgeryToken]
          public ActionResult DeleteInvoicePvt(int id)
         {
             var ip = db.InovicePvts.Find(id);
@@ -316,6 +335,7 @@ namespace NordaVex.Controllers
 
             return View(ip);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDate_InvoicePvt(InovicePvt tb)
         {
             var Ip = db.InovicePvts.Find(tb.Id);
@@ -341,6 +361,7 @@ namespace NordaVex.Controllers
 
             return View(ps);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDatePvt(privateService tb)
         {
             var ps = db.privateServices.Find(tb.Id);
@@ -363,6 +384,7 @@ namespace NordaVex.Controllers
            
             return View(n);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDateOpen(NewOrderPvt tb)
         {
             var n = db.NewOrderPvts.Find(tb.Id);
@@ -395,6 +417,7 @@ namespace NordaVex.Controllers
 
             return View(n);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDatePending(NewOrderPvt tb)
         {
             var n = db.NewOrderPvts.Find(tb.Id);
@@ -429,6 +452,7 @@ namespace NordaVex.Controllers
 
             return View(n);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDateFinish(NewOrderPvt tb)
         {
             var n = db.NewOrderPvts.Find(tb.Id);
@@ -501,6 +525,7 @@ namespace NordaVex.Controllers
 
             return View(pp);
         }
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult IPvt(InovicePvt tb)
         {
             var IpP = db.InovicePvts.Find(tb.Id);
@@ -518,6 +543,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("MyInvoice");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Addad(Add ad)
         {
             db.Adds.Add(ad);
@@ -525,6 +551,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("Ad");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult AddNC(BuyNewCar nc)
         {
             db.BuyNewCars.Add(nc);
@@ -532,6 +559,7 @@ namespace NordaVex.Controllers
             return RedirectToAction("Buy1");
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult AddOC(BuyOldCar oc)
         {
             db.BuyOldCars.Add(oc);
