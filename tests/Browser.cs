@@ -53,8 +53,9 @@ namespace NordaVex.Tests
         // follows the link to the action in the table row that shows the text, or sends the row's form to it
         public string Click(string page, string text, string action)
         {
-            var link = Regex.Match(Row(page, text), "(href|action)=\"([^\"]*/(" + action + "/\\d+))\"");
-            return link.Groups[1].Value == "action" ? Submit(Row(page, text), link.Groups[3].Value) : Get(link.Groups[2].Value);
+            var row = Row(page, text);
+            var link = Regex.Match(row, "(href|action)=\"([^\"]*/(" + action + "/\\d+))\"");
+            return link.Groups[1].Value == "action" ? Submit(row, link.Groups[3].Value) : Get(link.Groups[2].Value);
         }
 
         public HttpStatusCode Status(string path) => http.GetAsync(path).Result.StatusCode;
