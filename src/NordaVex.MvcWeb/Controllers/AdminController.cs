@@ -23,8 +23,7 @@ namespace NordaVex.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult NewOrderPvt_save(NewOrderPvt nw)
         {
-            string com="open";
-            nw.status = com;
+            nw.status = "open";
             nw.dateTime = DateTime.Now;
             nw.User= Convert.ToString(Session["username"]);
             db.NewOrderPvts.Add(nw);
@@ -43,8 +42,7 @@ namespace NordaVex.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult SaveInovicepvt(InovicePvt oo)
         {
-            string com = "finish";
-            oo.Status = com;
+            oo.Status = "finish";
 
             db.InovicePvts.Add(oo);
             db.SaveChanges();
@@ -53,8 +51,7 @@ namespace NordaVex.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult SaveInovicepvt1(InovicePvt Ip)
         {
-            string com = "finish";
-            Ip.Status = com;
+            Ip.Status = "finish";
             db.InovicePvts.Add(Ip);
             db.SaveChanges();
             return RedirectToAction("FinishOrderPvt");
@@ -67,8 +64,7 @@ namespace NordaVex.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult SaveInovicecmpy(InvoiceCmpy oo)
         {
-            string com = "finish";
-            oo.Status = com;
+            oo.Status = "finish";
 
             db.InvoiceCmpies.Add(oo);
             db.SaveChanges();
@@ -77,8 +73,7 @@ namespace NordaVex.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult SaveInvoiceCmpy1(InvoiceCmpy Ic)
         {
-            string com = "finish";
-            Ic.Status = com;
+            Ic.Status = "finish";
 
             db.InvoiceCmpies.Add(Ic);
             db.SaveChanges();
@@ -91,8 +86,7 @@ namespace NordaVex.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult NewOrderCmpy_save(NewOrderCmpy nw)
         {
-            string com = "open";
-            nw.status = com;
+            nw.status = "open";
             nw.dateTime = DateTime.Now;
             nw.User = Convert.ToString(Session["username"]);
             db.NewOrderCmpies.Add(nw);

@@ -40,8 +40,7 @@ namespace NordaVex.Controllers
         public ActionResult SaveInovicecmpy(InvoiceCmpy oo)
         {
 
-            var st = "finish";
-            oo.Status = st;
+            oo.Status = "finish";
             db.InvoiceCmpies.Add(oo);
             db.SaveChanges();
 
@@ -52,8 +51,7 @@ namespace NordaVex.Controllers
         public ActionResult SaveInvoiceCmpy1(InvoiceCmpy Ic)
         {
 
-            var st = "finish";
-            Ic.Status = st;
+            Ic.Status = "finish";
             db.InvoiceCmpies.Add(Ic);
             db.SaveChanges();
 
@@ -67,32 +65,27 @@ namespace NordaVex.Controllers
 
         public ActionResult ServiceListCmpy()
         {
-            var companyservices = db.companyServices.ToList();
-            return View(companyservices);
+            return View(db.companyServices.ToList());
         }
 
         public ActionResult OpenOrderCmpy()
         {
-            var comporder = db.NewOrderCmpies.Where(x => x.status == "open").ToList();
-            return View(comporder);
+            return View(db.NewOrderCmpies.Where(x => x.status == "open").ToList());
         }
 
         public ActionResult PendingOrderCmpy()
         {
-            var comporder1 = db.NewOrderCmpies.Where(x => x.status =="pending").ToList();
-            return View(comporder1);
+            return View(db.NewOrderCmpies.Where(x => x.status =="pending").ToList());
         }
 
         public ActionResult FinishOrderCmpy()
         {
-            var comporder2 = db.NewOrderCmpies.Where(x => x.status == "finish").ToList();
-            return View(comporder2);
+            return View(db.NewOrderCmpies.Where(x => x.status == "finish").ToList());
         }
 
         public ActionResult MyInvoiceCmpy()
         {
-            var comporder3 = db.InvoiceCmpies.ToList();
-            return View(comporder3);
+            return View(db.InvoiceCmpies.ToList());
         }
 
         public ActionResult OrderReport()
@@ -252,9 +245,8 @@ namespace NordaVex.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult AddCmpy(NewOrderCmpy tt)
         {
-            var pp = "open";
             tt.dateTime = DateTime.Now;
-            tt.status = pp;
+            tt.status = "open";
             db.NewOrderCmpies.Add(tt);
             db.SaveChanges();
             return RedirectToAction("NewOrdercmpy");

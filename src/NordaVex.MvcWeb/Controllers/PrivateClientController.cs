@@ -27,8 +27,7 @@ namespace NordaVex.Controllers
         public ActionResult NewOrderPvt_save(NewOrderPvt nw)
         {
        
-            string a = "open";
-            nw.status = a;
+            nw.status = "open";
             nw.dateTime = System.DateTime.Now;
             nw.User = Convert.ToString(Session["username"]);
             db.NewOrderPvts.Add(nw);
@@ -51,8 +50,7 @@ namespace NordaVex.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult SaveInovicepvt(InovicePvt oo)
         {
-            string a = "finish";
-            oo.Status = a;
+            oo.Status = "finish";
 
             db.InovicePvts.Add(oo);
             db.SaveChanges();
@@ -62,8 +60,7 @@ namespace NordaVex.Controllers
          [HttpPost, ValidateAntiForgeryToken]
          public ActionResult SaveInovicepvt1(InovicePvt Ip)
         {
-            string a = "finish";
-           Ip.Status = a;
+           Ip.Status = "finish";
 
             db.InovicePvts.Add(Ip);
             db.SaveChanges();
@@ -270,9 +267,8 @@ namespace NordaVex.Controllers
          [HttpPost, ValidateAntiForgeryToken]
          public ActionResult AddPvt(NewOrderPvt tb)
         {
-           string a="open";
             tb.dateTime=System.DateTime.Now;
-            tb.status=a;
+            tb.status="open";
             db.NewOrderPvts.Add(tb);
             db.SaveChanges();
             return RedirectToAction("NewOrderPvt");
