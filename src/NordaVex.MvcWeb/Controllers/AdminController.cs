@@ -40,11 +40,11 @@ namespace NordaVex.Controllers
             return View(record);
         }
         [HttpPost, ValidateAntiForgeryToken]
-        public ActionResult SaveInovicepvt(InovicePvt oo)
+        public ActionResult SaveInovicepvt(InovicePvt Ip)
         {
-            oo.Status = "finish";
+            Ip.Status = "finish";
 
-            db.InovicePvts.Add(oo);
+            db.InovicePvts.Add(Ip);
             db.SaveChanges();
             return RedirectToAction("MyInvoice");
         }
@@ -62,11 +62,11 @@ namespace NordaVex.Controllers
             return View(record);
         }
         [HttpPost, ValidateAntiForgeryToken]
-        public ActionResult SaveInovicecmpy(InvoiceCmpy oo)
+        public ActionResult SaveInovicecmpy(InvoiceCmpy Ic)
         {
-            oo.Status = "finish";
+            Ic.Status = "finish";
 
-            db.InvoiceCmpies.Add(oo);
+            db.InvoiceCmpies.Add(Ic);
             db.SaveChanges();
             return RedirectToAction("MyInvoiceCmpy");
         }
@@ -745,7 +745,7 @@ namespace NordaVex.Controllers
             try
             {
                 MailMessage mail = new MailMessage();
-                SmtpClient stmp = new SmtpClient();
+                SmtpClient smtp = new SmtpClient();
                 mail.From = new MailAddress("orders@carworkshop.example");
                 mail.To.Add(rec.email);
                 mail.Body = " Dear  " + rec.userName + Environment.NewLine
@@ -756,14 +756,14 @@ namespace NordaVex.Controllers
                 + "Thank you "
                 ;
                 mail.Subject = "Order update";
-                stmp.Send(mail);
+                smtp.Send(mail);
 
 
 
             }
-            catch (Exception aaa)
+            catch (Exception ex)
             {
-                Console.WriteLine(aaa.GetBaseException());
+                Console.WriteLine(ex.GetBaseException());
                 Console.ReadLine();
             }
         }
@@ -817,10 +817,10 @@ namespace NordaVex.Controllers
         }
         public JsonResult Searcha(string a, string b, string c, string d, string e)
         {
-            var x = from store in db.clientPrivates
+            var x = from client in db.clientPrivates
                     where
-                   store.firstName.Contains(a) && store.lastName.Contains(b) && store.email.Contains(c) && store.licensePlate.Contains(d) && store.phoneNo.Contains(e)
-                    select store;
+                   client.firstName.Contains(a) && client.lastName.Contains(b) && client.email.Contains(c) && client.licensePlate.Contains(d) && client.phoneNo.Contains(e)
+                    select client;
 
             
 
@@ -828,10 +828,10 @@ namespace NordaVex.Controllers
         }
       public JsonResult Searchb(string a, string b, string c, string d, string e)
         {
-            var x = from store in db.clientCompanies
+            var x = from client in db.clientCompanies
                     where
-                   store.orgNo.Contains(a) && store.companyName.Contains(b) && store.contactPerson.Contains(c) && store.phone.Contains(d) && store.email.Contains(e)
-                    select store;
+                   client.orgNo.Contains(a) && client.companyName.Contains(b) && client.contactPerson.Contains(c) && client.phone.Contains(d) && client.email.Contains(e)
+                    select client;
 
 
 
@@ -839,10 +839,10 @@ namespace NordaVex.Controllers
         }
         public JsonResult Searchc(string a,string b, string c)
         {
-            var x = from store in db.privateServices
+            var x = from service in db.privateServices
                     where
-                   store.chooseCategory.Contains(a) && store.chooseServiceType.Contains(b) && store.serviceName.Contains(c)
-                    select store;
+                   service.chooseCategory.Contains(a) && service.chooseServiceType.Contains(b) && service.serviceName.Contains(c)
+                    select service;
 
 
 
@@ -850,10 +850,10 @@ namespace NordaVex.Controllers
         }
         public JsonResult Searchd(string a, string b, string c,string d)
         {
-            var x = from store in db.companyServices
+            var x = from service in db.companyServices
                     where
-                   store.chooseCategory.Contains(a) && store.chooseService.Contains(b) && store.companyName.Contains(c) && store.serviceName.Contains(d)
-                    select store;
+                   service.chooseCategory.Contains(a) && service.chooseService.Contains(b) && service.companyName.Contains(c) && service.serviceName.Contains(d)
+                    select service;
 
 
 
@@ -862,20 +862,20 @@ namespace NordaVex.Controllers
 
         public JsonResult SearchInvoicePvt(string a, string b)
         {
-            var x = from store in db.InovicePvts
+            var x = from invoice in db.InovicePvts
                     where
-                   store.InvoiceDate.Contains(a) && store.ExpDate.Contains(b)
-                    select store;
+                   invoice.InvoiceDate.Contains(a) && invoice.ExpDate.Contains(b)
+                    select invoice;
 
             return Json(x, JsonRequestBehavior.AllowGet);
         }
 
         public JsonResult SearchInvoiceCmpy(string a, string b)
         {
-            var x = from store in db.InvoiceCmpies
+            var x = from invoice in db.InvoiceCmpies
                     where
-                   store.InvoiceDate.Contains(a) && store.ExpDate.Contains(b)
-                    select store;
+                   invoice.InvoiceDate.Contains(a) && invoice.ExpDate.Contains(b)
+                    select invoice;
 
             return Json(x, JsonRequestBehavior.AllowGet);
         }
@@ -884,10 +884,10 @@ namespace NordaVex.Controllers
         {
             if (clitype == "Private")
             {
-                var x = from store1 in db.NewOrderPvts
+                var x = from order in db.NewOrderPvts
                         where
-                       store1.licensePlate.Contains(b) && store1.chassiNo.Contains(c) && store1.serviceCategory.Contains(a)
-                        select new { Id = store1.Id, dateTime = store1.dateTime, licensePlate = store1.licensePlate, chassiNo = store1.chassiNo, z = from store in db.privateServices.Where(y => y.chooseCategory.Contains(a)) select new { store.priceVAT } };
+                       order.licensePlate.Contains(b) && order.chassiNo.Contains(c) && order.serviceCategory.Contains(a)
+                        select new { Id = order.Id, dateTime = order.dateTime, licensePlate = order.licensePlate, chassiNo = order.chassiNo, z = from service in db.privateServices.Where(y => y.chooseCategory.Contains(a)) select new { service.priceVAT } };
 
                 if (x != null)
                 {
@@ -900,10 +900,10 @@ namespace NordaVex.Controllers
             }
             else if (clitype == "Company")
             {
-                var x = from store1 in db.NewOrderCmpies
+                var x = from order in db.NewOrderCmpies
                         where
-                       store1.licensePlate.Contains(b) && store1.chassiNo.Contains(c) && store1.serviceCategory.Contains(a)
-                        select new { Id = store1.Id, dateTime = store1.dateTime, licensePlate = store1.licensePlate, chassiNo = store1.chassiNo, z = from store in db.companyServices.Where(y => y.chooseCategory.Contains(a)) select new { store.priceVAT } };
+                       order.licensePlate.Contains(b) && order.chassiNo.Contains(c) && order.serviceCategory.Contains(a)
+                        select new { Id = order.Id, dateTime = order.dateTime, licensePlate = order.licensePlate, chassiNo = order.chassiNo, z = from service in db.companyServices.Where(y => y.chooseCategory.Contains(a)) select new { service.priceVAT } };
 
                 if (x != null)
                 {

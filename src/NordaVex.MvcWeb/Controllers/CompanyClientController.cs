@@ -29,19 +29,19 @@ namespace NordaVex.Controllers
 
         public ActionResult Invoice_company(int Id)
         {
-            var pro = db.NewOrderCmpies.First(x => x.Id == Id);
+            var record = db.NewOrderCmpies.First(x => x.Id == Id);
 
-            return View(pro);
+            return View(record);
         }
 
 
 
         [HttpPost, ValidateAntiForgeryToken]
-        public ActionResult SaveInovicecmpy(InvoiceCmpy oo)
+        public ActionResult SaveInovicecmpy(InvoiceCmpy Ic)
         {
 
-            oo.Status = "finish";
-            db.InvoiceCmpies.Add(oo);
+            Ic.Status = "finish";
+            db.InvoiceCmpies.Add(Ic);
             db.SaveChanges();
 
             return RedirectToAction("MyInvoiceCmpy");
@@ -243,11 +243,11 @@ namespace NordaVex.Controllers
         }
       
         [HttpPost, ValidateAntiForgeryToken]
-        public ActionResult AddCmpy(NewOrderCmpy tt)
+        public ActionResult AddCmpy(NewOrderCmpy nw)
         {
-            tt.dateTime = DateTime.Now;
-            tt.status = "open";
-            db.NewOrderCmpies.Add(tt);
+            nw.dateTime = DateTime.Now;
+            nw.status = "open";
+            db.NewOrderCmpies.Add(nw);
             db.SaveChanges();
             return RedirectToAction("NewOrdercmpy");
         }
@@ -263,8 +263,8 @@ namespace NordaVex.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteCmpy(int id)
         {
-            NewOrderCmpy ee = db.NewOrderCmpies.Find(id);
-            db.NewOrderCmpies.Remove(ee);
+            NewOrderCmpy del = db.NewOrderCmpies.Find(id);
+            db.NewOrderCmpies.Remove(del);
             db.SaveChanges();
             return RedirectToAction("OpenOrderCmpy");
         }
@@ -272,8 +272,8 @@ namespace NordaVex.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteCmpyPending(int id)
         {
-            NewOrderCmpy ee = db.NewOrderCmpies.Find(id);
-            db.NewOrderCmpies.Remove(ee);
+            NewOrderCmpy del = db.NewOrderCmpies.Find(id);
+            db.NewOrderCmpies.Remove(del);
             db.SaveChanges();
             return RedirectToAction("PendingOrderCmpy");
         }
@@ -281,8 +281,8 @@ namespace NordaVex.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteCmpyFinish(int id)
         {
-            NewOrderCmpy ee = db.NewOrderCmpies.Find(id);
-            db.NewOrderCmpies.Remove(ee);
+            NewOrderCmpy del = db.NewOrderCmpies.Find(id);
+            db.NewOrderCmpies.Remove(del);
             db.SaveChanges();
             return RedirectToAction("FinishOrderCmpy");
         }
@@ -290,8 +290,8 @@ namespace NordaVex.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteServiceCmpy(int id)
         {
-            companyService ee = db.companyServices.Find(id);
-            db.companyServices.Remove(ee);
+            companyService del = db.companyServices.Find(id);
+            db.companyServices.Remove(del);
             db.SaveChanges();
             return RedirectToAction("ServiceListCmpy");
         }
@@ -299,8 +299,8 @@ namespace NordaVex.Controllers
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteInvoiceCmpy(int id)
         {
-            InvoiceCmpy ee = db.InvoiceCmpies.Find(id);
-            db.InvoiceCmpies.Remove(ee);
+            InvoiceCmpy del = db.InvoiceCmpies.Find(id);
+            db.InvoiceCmpies.Remove(del);
             db.SaveChanges();
             return RedirectToAction("MyInvoiceCmpy");
         }
@@ -308,30 +308,30 @@ namespace NordaVex.Controllers
 
         public ActionResult updateInvoiceCmpy(int id)
         {
-            var pro = db.InvoiceCmpies.Find(id);
-            return View(pro);
+            var record = db.InvoiceCmpies.Find(id);
+            return View(record);
         }
 
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDate_InvoiceCompy(InvoiceCmpy tb)
         {
-            var person = db.InvoiceCmpies.Find(tb.Id);
-            person.InvoiceNo = tb.InvoiceNo;
-            person.CmpyNo = tb.CmpyNo;
-            person.OrdersFrom = tb.OrdersFrom;
-            person.OrderTo = tb.OrderTo;
+            var record = db.InvoiceCmpies.Find(tb.Id);
+            record.InvoiceNo = tb.InvoiceNo;
+            record.CmpyNo = tb.CmpyNo;
+            record.OrdersFrom = tb.OrdersFrom;
+            record.OrderTo = tb.OrderTo;
 
-            person.InvoiceDate = tb.InvoiceDate;
-            person.OCR = tb.OCR;
-            person.ExpDate = tb.ExpDate;
-            person.OurReference = tb.OurReference;
-            person.ContactPerson = tb.ContactPerson;
+            record.InvoiceDate = tb.InvoiceDate;
+            record.OCR = tb.OCR;
+            record.ExpDate = tb.ExpDate;
+            record.OurReference = tb.OurReference;
+            record.ContactPerson = tb.ContactPerson;
 
-            person.Interest = tb.Interest;
-            person.ReminderFee = tb.ReminderFee;
-            person.UserName = tb.UserName;
-            person.OrderNo = tb.OrderNo;
-            person.Status = tb.Status;
+            record.Interest = tb.Interest;
+            record.ReminderFee = tb.ReminderFee;
+            record.UserName = tb.UserName;
+            record.OrderNo = tb.OrderNo;
+            record.Status = tb.Status;
 
             db.SaveChanges();
             return RedirectToAction("MyInvoiceCmpy");
@@ -340,21 +340,21 @@ namespace NordaVex.Controllers
 
         public ActionResult updateSerCmpy(int id)
         {
-            var pro = db.companyServices.Find(id);
-            return View(pro);
+            var record = db.companyServices.Find(id);
+            return View(record);
         }
 
 
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDateCompy(companyService tb)
         {
-            var person = db.companyServices.Find(tb.Id);
-            person.chooseCategory = tb.chooseCategory;
-            person.chooseService = tb.chooseService;
-            person.serviceName = tb.serviceName;
-            person.priceVAT = tb.priceVAT;
-            person.priceInc = tb.priceInc;
-            person.companyName = tb.companyName;
+            var record = db.companyServices.Find(tb.Id);
+            record.chooseCategory = tb.chooseCategory;
+            record.chooseService = tb.chooseService;
+            record.serviceName = tb.serviceName;
+            record.priceVAT = tb.priceVAT;
+            record.priceInc = tb.priceInc;
+            record.companyName = tb.companyName;
             db.SaveChanges();
             return RedirectToAction("ServiceListCmpy");
         }
@@ -363,81 +363,81 @@ namespace NordaVex.Controllers
 
         public ActionResult updateOC(int id)
         {
-            var pro = db.NewOrderCmpies.Find(id);
-            return View(pro);
+            var record = db.NewOrderCmpies.Find(id);
+            return View(record);
         }
 
 
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDateOCompy(NewOrderCmpy tb)
         {
-            var person = db.NewOrderCmpies.Find(tb.Id);
-            person.licensePlate = tb.licensePlate;
-            person.chassiNo = tb.chassiNo;
-            person.companyList = tb.companyList;
-            person.contactPerson = tb.contactPerson;
-            person.serviceCategory = tb.serviceCategory;
+            var record = db.NewOrderCmpies.Find(tb.Id);
+            record.licensePlate = tb.licensePlate;
+            record.chassiNo = tb.chassiNo;
+            record.companyList = tb.companyList;
+            record.contactPerson = tb.contactPerson;
+            record.serviceCategory = tb.serviceCategory;
 
-            person.service = tb.service;
-            person.choosenService = tb.choosenService;
-            person.orderDescription= tb.orderDescription;
-            person.status = tb.status;
-            person.dateTime = tb.dateTime;
-            person.User = tb.User;
+            record.service = tb.service;
+            record.choosenService = tb.choosenService;
+            record.orderDescription= tb.orderDescription;
+            record.status = tb.status;
+            record.dateTime = tb.dateTime;
+            record.User = tb.User;
             db.SaveChanges();
             return RedirectToAction("OpenOrderCmpy");
         }
 
         public ActionResult updatePC(int id)
         {
-            var pro = db.NewOrderCmpies.Find(id);
-            return View(pro);
+            var record = db.NewOrderCmpies.Find(id);
+            return View(record);
         }
 
 
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDatePCompy(NewOrderCmpy tb)
         {
-            var person = db.NewOrderCmpies.Find(tb.Id);
-            person.licensePlate = tb.licensePlate;
-            person.chassiNo = tb.chassiNo;
-            person.companyList = tb.companyList;
-            person.contactPerson = tb.contactPerson;
-            person.serviceCategory = tb.serviceCategory;
+            var record = db.NewOrderCmpies.Find(tb.Id);
+            record.licensePlate = tb.licensePlate;
+            record.chassiNo = tb.chassiNo;
+            record.companyList = tb.companyList;
+            record.contactPerson = tb.contactPerson;
+            record.serviceCategory = tb.serviceCategory;
 
-            person.service = tb.service;
-            person.choosenService = tb.choosenService;
-            person.orderDescription = tb.orderDescription;
-            person.status = tb.status;
-            person.dateTime = tb.dateTime;
-            person.User = tb.User;
+            record.service = tb.service;
+            record.choosenService = tb.choosenService;
+            record.orderDescription = tb.orderDescription;
+            record.status = tb.status;
+            record.dateTime = tb.dateTime;
+            record.User = tb.User;
             db.SaveChanges();
             return RedirectToAction("PendingOrderCmpy");
         }
 
         public ActionResult updateFC(int id)
         {
-            var pro = db.NewOrderCmpies.Find(id);
-            return View(pro);
+            var record = db.NewOrderCmpies.Find(id);
+            return View(record);
         }
 
 
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult upDateFCompy(NewOrderCmpy tb)
         {
-            var person = db.NewOrderCmpies.Find(tb.Id);
-            person.licensePlate = tb.licensePlate;
-            person.chassiNo = tb.chassiNo;
-            person.companyList = tb.companyList;
-            person.contactPerson = tb.contactPerson;
-            person.serviceCategory = tb.serviceCategory;
+            var record = db.NewOrderCmpies.Find(tb.Id);
+            record.licensePlate = tb.licensePlate;
+            record.chassiNo = tb.chassiNo;
+            record.companyList = tb.companyList;
+            record.contactPerson = tb.contactPerson;
+            record.serviceCategory = tb.serviceCategory;
 
-            person.service = tb.service;
-            person.choosenService = tb.choosenService;
-            person.orderDescription = tb.orderDescription;
-            person.status = tb.status;
-            person.dateTime = tb.dateTime;
-            person.User = tb.User;
+            record.service = tb.service;
+            record.choosenService = tb.choosenService;
+            record.orderDescription = tb.orderDescription;
+            record.status = tb.status;
+            record.dateTime = tb.dateTime;
+            record.User = tb.User;
             db.SaveChanges();
             return RedirectToAction("FinishOrderCmpy");
         }
@@ -476,11 +476,11 @@ namespace NordaVex.Controllers
                                   order.dateTime,
                                   order.licensePlate,
                                   order.chassiNo,
-                                  z = from wserice in db.companyServices
-                                      where wserice.chooseCategory.Contains(a)
+                                  z = from service in db.companyServices
+                                      where service.chooseCategory.Contains(a)
                                       select new
                                       {
-                                          wserice.priceVAT,
+                                          service.priceVAT,
                                       },
                               };
 

@@ -48,11 +48,11 @@ namespace NordaVex.Controllers
             return View(op);
         }
         [HttpPost, ValidateAntiForgeryToken]
-        public ActionResult SaveInovicepvt(InovicePvt oo)
+        public ActionResult SaveInovicepvt(InovicePvt Ip)
         {
-            oo.Status = "finish";
+            Ip.Status = "finish";
 
-            db.InovicePvts.Add(oo);
+            db.InovicePvts.Add(Ip);
             db.SaveChanges();
             return RedirectToAction("MyInvoice");
         }
@@ -485,14 +485,14 @@ namespace NordaVex.Controllers
          
             if (clitype == "Private")
             {
-                var ss = (from nc in db.NewOrderPvts
-                          where nc.licensePlate.Contains(b) && nc.chassiNo.Contains(c) && nc.serviceCategory.Contains(a)
-                          select new { nc.Id, nc.dateTime, nc.licensePlate, nc.chassiNo, z = db.privateServices.Where(y => y.chooseCategory.Contains(a)).Select(y => new { y.priceVAT }) });
+                var records = (from order in db.NewOrderPvts
+                          where order.licensePlate.Contains(b) && order.chassiNo.Contains(c) && order.serviceCategory.Contains(a)
+                          select new { order.Id, order.dateTime, order.licensePlate, order.chassiNo, z = db.privateServices.Where(y => y.chooseCategory.Contains(a)).Select(y => new { y.priceVAT }) });
 
-                if (ss != null)
+                if (records != null)
                 {
 
-                    return Json(ss, JsonRequestBehavior.AllowGet);
+                    return Json(records, JsonRequestBehavior.AllowGet);
                 }
 
                 return Json(false, JsonRequestBehavior.AllowGet);
@@ -503,38 +503,38 @@ namespace NordaVex.Controllers
 
         public JsonResult Searchc(string a, string b, string c)
         {
-            var ww = db.privateServices.Where(x => x.chooseCategory.Contains(a) && x.chooseServiceType.Contains(b) && x.serviceName.Contains(c)).ToList();
-            return Json(ww, JsonRequestBehavior.AllowGet);
+            var services = db.privateServices.Where(x => x.chooseCategory.Contains(a) && x.chooseServiceType.Contains(b) && x.serviceName.Contains(c)).ToList();
+            return Json(services, JsonRequestBehavior.AllowGet);
         }
 
 
         public JsonResult SearchInvoicePvt(string a, string b)
         {
-            var pp = db.InovicePvts.Where(x => x.InvoiceDate.Contains(a) && x.ExpDate.Contains(b)).ToList();
-            return Json(pp, JsonRequestBehavior.AllowGet);
+            var invoices = db.InovicePvts.Where(x => x.InvoiceDate.Contains(a) && x.ExpDate.Contains(b)).ToList();
+            return Json(invoices, JsonRequestBehavior.AllowGet);
         }
 
 
         public ActionResult InvicePvt(int id)
         {
-            var pp = db.InovicePvts.Find(id);
+            var record = db.InovicePvts.Find(id);
 
-            return View(pp);
+            return View(record);
         }
         [HttpPost, ValidateAntiForgeryToken]
         public ActionResult IPvt(InovicePvt tb)
         {
-            var IpP = db.InovicePvts.Find(tb.Id);
-            IpP.InvoiceNo = tb.InvoiceNo;
-            IpP.OrderNo = tb.OrderNo;
-            IpP.OCR = tb.OCR;
-            IpP.InvoiceDate = tb.InvoiceDate;
-            IpP.ExpDate = tb.ExpDate;
-            IpP.OurRefernce = tb.OurRefernce;
-            IpP.InterestRate = tb.InterestRate;
-            IpP.RemainderFee = tb.RemainderFee;
-            IpP.UserName = tb.UserName;
-            IpP.Status = tb.Status;
+            var record = db.InovicePvts.Find(tb.Id);
+            record.InvoiceNo = tb.InvoiceNo;
+            record.OrderNo = tb.OrderNo;
+            record.OCR = tb.OCR;
+            record.InvoiceDate = tb.InvoiceDate;
+            record.ExpDate = tb.ExpDate;
+            record.OurRefernce = tb.OurRefernce;
+            record.InterestRate = tb.InterestRate;
+            record.RemainderFee = tb.RemainderFee;
+            record.UserName = tb.UserName;
+            record.Status = tb.Status;
             db.SaveChanges();
             return RedirectToAction("MyInvoice");
         }
