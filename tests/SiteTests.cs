@@ -6,7 +6,7 @@ using static NordaVex.Tests.Browser;
 
 namespace NordaVex.Tests
 {
-    public class JobTests
+    public class SiteTests
     {
         [Fact]
         public void LandingPageHoldsTheThreeForms()
